@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace translation_initializer
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+		    // This path is relative to the working directory, not to the executable.
+		    string path = "../../assets/i18n/en-US.json";
+    	
+    	    string contents = LoadJsonFile(path);
+    	
+    	    JObject modifiedJsonContents = ModifyJsonContent(contents);
+    	
+    	    WriteJsonFile(modifiedJsonContents, path);
+    	    
+    	    return;
+        }
+    	
+    	    static string LoadJsonFile(string path)
+    	    {
+    		    using (StreamReader r = new StreamReader(path))
+                {
+                    string json = r.ReadToEnd();
+                    r.Close();
+                    return json;
+                }
+    	    }
+    	
+            static JObject ModifyJsonContent(string json) {
+                JObject expandoObject = JsonConvert.DeserializeObject<JObject>(json);
+                var enumerator = expandoObject.GetEnumerator();
+                
+			    while (enumerator.MoveNext()) {
+    				KeyValuePair<String, JToken> kvp = enumerator.Current;
+    				
+    				// Top-level plain values have no children, so an empty entry at the root is
+    				// never filled; only nested entries are.
+    				if (kvp.Value.HasValues) {
+    					ModifyContentRecursive(kvp.Value.Children());
+    				}
+    			}
+    		
+    		    return expandoObject;
+    	    }
+    	
+		    static void ModifyContentRecursive(JEnumerable<JToken> children) {
+			    foreach (JToken child in children) {
+				    if (child.HasValues) {
+					    ModifyContentRecursive(child.Children());
+				    } else  if (String.IsNullOrEmpty(child.Value<String>())) {
+					    // Only values held directly by a property are filled. Empty strings inside
+					    // arrays have a JArray parent and stay empty.
+					    var parent = child.Parent as JProperty;
+					    if (parent != null)
+					    {
+						    String key = parent.Name;
+
+						    parent.Value = ConvertToValue(key);
+					    }
+				    }
+			    }
+		    }
+		
+		    static String ConvertToValue(string key) {
+    			String[] terms = key.Split('-');
+    			String value = "";
+    			
+    			foreach (String term in terms) {
+    				String firstChar = term[0].ToString().ToUpper();
+					// Every term adds a leading space, so "save-file" becomes " Save File" with a
+					// space at the start. An empty term, as in "a--b" or a key starting with a
+					// hyphen, makes term[0] throw.
+					value = value + " " + firstChar + term.Substring(1);
+    			}
+    			
+    			return value;
+    		}
+    	
+    	    static Boolean WriteJsonFile(JObject json, string filePath) {
+                // The file is overwritten in place and re-indented by ToString.
+                File.WriteAllText(filePath, json.ToString());
+    		    return true;
+    	    }
+    }
+}
