@@ -40,9 +40,11 @@ namespace translation_initializer
     				KeyValuePair<String, JToken> kvp = enumerator.Current;
     				
     				// Top-level plain values have no children, so an empty entry at the root is
-    				// never filled; only nested entries are.
+    				// handed on through its property.
     				if (kvp.Value.HasValues) {
     					ModifyContentRecursive(kvp.Value.Children());
+    				} else {
+    					ModifyContentRecursive(kvp.Value.Parent.Children());
     				}
     			}
     		
@@ -53,7 +55,7 @@ namespace translation_initializer
 			    foreach (JToken child in children) {
 				    if (child.HasValues) {
 					    ModifyContentRecursive(child.Children());
-				    } else  if (String.IsNullOrEmpty(child.Value<String>())) {
+				    } else  if (child is JValue && String.IsNullOrEmpty(child.Value<String>())) {
 					    // Only values held directly by a property are filled. Empty strings inside
 					    // arrays have a JArray parent and stay empty.
 					    var parent = child.Parent as JProperty;
@@ -68,15 +70,12 @@ namespace translation_initializer
 		    }
 		
 		    static String ConvertToValue(string key) {
-    			String[] terms = key.Split('-');
+    			String[] terms = key.Split('-', StringSplitOptions.RemoveEmptyEntries);
     			String value = "";
     			
     			foreach (String term in terms) {
     				String firstChar = term[0].ToString().ToUpper();
-					// Every term adds a leading space, so "save-file" becomes " Save File" with a
-					// space at the start. An empty term, as in "a--b" or a key starting with a
-					// hyphen, makes term[0] throw.
-					value = value + " " + firstChar + term.Substring(1);
+					value = value + (value == "" ? "" : " ") + firstChar + term.Substring(1);
     			}
     			
     			return value;
