@@ -33,8 +33,8 @@ namespace translation_initializer
     	    }
     	
             static JObject ModifyJsonContent(string json) {
-                JObject expandoObject = JsonConvert.DeserializeObject<JObject>(json);
-                var enumerator = expandoObject.GetEnumerator();
+                JObject jsonObject = JsonConvert.DeserializeObject<JObject>(json);
+                var enumerator = jsonObject.GetEnumerator();
                 
 			    while (enumerator.MoveNext()) {
     				KeyValuePair<String, JToken> kvp = enumerator.Current;
@@ -48,7 +48,7 @@ namespace translation_initializer
     				}
     			}
     		
-    		    return expandoObject;
+    		    return jsonObject;
     	    }
     	
 		    static void ModifyContentRecursive(JEnumerable<JToken> children) {
